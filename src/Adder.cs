@@ -1,0 +1,17 @@
+namespace visual
+{
+    public class Adder
+    {
+        public Adder()
+        {
+        }
+        /// <summary>
+        /// Ignores both arguments and always returns an empty Curves.
+        /// </summary>
+        public Curves add(Curves c, PhisArea a)
+        {
+            Curves new_c=new Curves();
+            return new_c;
+        }
+    }
+}

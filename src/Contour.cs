@@ -1,0 +1,82 @@
+using System;
+using System.Text;
+using System.Drawing;
+using System.IO;
+
+
+
+namespace visual
+{
+    /// <summary>
+    /// Colour-map layer: a grid file and a scale file, with the scale bounds given explicitly.
+    /// </summary>
+    public class Contour : Task
+    {
+        private string locationOfGRDFile;
+        private string scaleForVizualization;
+        private double begin;
+        private double end;
+        public new void Paint(System.Drawing.Graphics g, Display display,PhisArea a)
+        {
+            
+            // The scale is read on every paint, and begin and end override any range in the file.
+            Palette p = new Palette(Environment.CurrentDirectory + "\\" + scaleForVizualization,begin,end,true);
+            p.OnPaint(g, display.getX() + display.getWidth() + 20, display.getY());
+            InputDataFile gridDataFile = new InputDataFile(0,0);
+            try
+            {
+                // A read failure is logged and leaves the empty 0x0 grid in place.
+                gridDataFile = gridDataFile.openFile(Environment.CurrentDirectory + "\\" + locationOfGRDFile);
+            }
+            catch (Exception e)
+            {
+                string path_of_error = Environment.CurrentDirectory + "\\errors.txt";
+                if (!File.Exists(path_of_error))
+                {
+                    FileStream fs = File.Create(path_of_error);
+                    fs.Close();
+                }
+                FileStream f = File.OpenWrite(path_of_error);
+                byte[] error = new System.Text.UTF8Encoding(true).GetBytes(e.ToString() + "Exception during reading .grd");
+                f.Write(error, 0, error.Length);
+                f.Close();
+            }
+            if (gridDataFile != null)
+            {
+                // calculate sets calculated after its first pixel, so the guarded second call
+                // never runs after this one.
+                gridDataFile.calculate(p, display);
+                if (gridDataFile.isLoaded() == true)
+                {
+                    if (gridDataFile.isCalculated() == false)
+                    {
+                        gridDataFile.calculate(p, display);
+                    }
+                }
+                g.DrawImage(gridDataFile.getImage(), display.getX(), display.getY(), display.getWidth(), display.getHeight());
+
+            }
+        }
+        /// <summary>
+        /// Reads label/value pairs: grid path, scale path, then "begin end"; the trailing line is
+        /// consumed.
+        /// </summary>
+        public new  void Load(StreamReader sr)
+        {
+            string once = sr.ReadLine();
+            locationOfGRDFile = sr.ReadLine().Trim();
+            once = sr.ReadLine();
+            scaleForVizualization = sr.ReadLine().Trim();
+            once = sr.ReadLine();
+            once = sr.ReadLine().Trim();
+            string two1;
+            string two2;
+            two1 = once.Substring(0, once.IndexOf(" ")).Trim();
+            two2 = once.Substring(once.IndexOf(" ")).Trim();
+            begin = Parser.Parse(two1);
+            end =  Parser.Parse(two2);
+            once = sr.ReadLine();
+           
+        }
+    }
+}

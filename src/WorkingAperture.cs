@@ -1,0 +1,33 @@
+using System.Text;
+using System.IO;
+
+namespace visual
+{
+    /// <summary>
+    /// Holds an open stream to a sample output file. OpenWrite writes from the start, overwriting
+    /// existing bytes.
+    /// </summary>
+    public class WorkingAperture
+    {
+        private FileStream fs;
+        public WorkingAperture(string path)
+        {
+            if (!File.Exists(path))
+            {
+                this.fs = File.Create(path);
+            }
+            else
+            {
+                this.fs = File.OpenWrite(path);
+            }
+        }
+        public void makeSample(string sample)
+        {
+            
+            // Each sample is written as one UTF-8 line. UTF8Encoding(true) emits a byte order mark
+            // only through GetPreamble, not through GetBytes.
+            byte[] example = new System.Text.UTF8Encoding(true).GetBytes(sample + "\n");
+            fs.Write(example, 0, example.Length);
+        }
+    }
+}
