@@ -36,24 +36,21 @@ namespace visual
                     FileStream fs = File.Create(path_of_error);
                     fs.Close();
                 }
-                FileStream f = File.OpenWrite(path_of_error);
+                FileStream f = File.Open(path_of_error, FileMode.Append);
                 byte[] error = new System.Text.UTF8Encoding(true).GetBytes(e.ToString() + "Exception during reading .grd");
                 f.Write(error, 0, error.Length);
                 f.Close();
             }
             if (gridDataFile != null)
             {
-                // calculate sets calculated after its first pixel, so the guarded second call
-                // never runs after this one.
-                gridDataFile.calculate(p, display);
                 if (gridDataFile.isLoaded() == true)
                 {
                     if (gridDataFile.isCalculated() == false)
                     {
                         gridDataFile.calculate(p, display);
                     }
+                    g.DrawImage(gridDataFile.getImage(), display.getX(), display.getY(), display.getWidth(), display.getHeight());
                 }
-                g.DrawImage(gridDataFile.getImage(), display.getX(), display.getY(), display.getWidth(), display.getHeight());
 
             }
         }

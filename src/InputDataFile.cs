@@ -394,12 +394,10 @@ namespace visual
                             i++;
                         }
                     }
-                    // Cell bounds here use stepsX and stepsY as divisors, not steps-1, and start
-                    // one cell earlier than the search above.
-                    k = (x2 - x1) / this.stepsX * (start_x - 1) + x1;
-                    l = (x2 - x1) / this.stepsX * (start_x) + x1;
-                    x_l = (y2 - y1) / this.stepsY * (start_y - 1) + y1;
-                    x_r = (y2 - y1) / this.stepsY * (start_y) + y1;
+                    k = x_left;
+                    l = x_right;
+                    x_l = y_down;
+                    x_r = y_up;
 
                     double yv1 = values[start_x, start_y] + ((values[start_x, start_y+1] - values[start_x,start_y]) / (x_r - x_l) * (current_y - x_l));
                     double yv2 = values[start_x + 1, start_y] + ((values[start_x + 1, start_y + 1] - values[start_x + 1, start_y]) / (x_r - x_l) * (current_y - x_l));

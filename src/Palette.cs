@@ -58,9 +58,7 @@ namespace visual
                 using (StreamReader f = File.OpenText(path))
                 {
                     string currentProgect;
-                    // The extension is taken from the first dot in the whole path, so a dot in a
-                    // directory name changes which branch runs.
-                    currentProgect = path.Substring ( path.IndexOf("."));
+                    currentProgect = path.Substring ( path.LastIndexOf("."));
                     if (currentProgect == ".lvl")
                     {
                         string line = "";
@@ -202,15 +200,13 @@ namespace visual
             
             catch (Exception e)
             {
-                // The log is opened with OpenWrite, which writes from the start and overwrites
-                // earlier text rather than appending.
                 string path_of_error = Environment.CurrentDirectory + "\\errors.txt";
                 if (!File.Exists(path_of_error))
                 {
                     FileStream fs = File.Create(path_of_error);
                     fs.Close();
                 }
-                FileStream f0 = File.OpenWrite(path_of_error);
+                FileStream f0 = File.Open(path_of_error, FileMode.Append);
                 byte[] error = new System.Text.UTF8Encoding(true).GetBytes(e.ToString()+"Exception during reading palette");
                 f0.Write(error, 0, error.Length);
                 f0.Close();

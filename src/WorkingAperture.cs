@@ -4,8 +4,8 @@ using System.IO;
 namespace visual
 {
     /// <summary>
-    /// Holds an open stream to a sample output file. OpenWrite writes from the start, overwriting
-    /// existing bytes.
+    /// Holds an open stream to a sample output file. An existing file is cut to empty, so it holds
+    /// this run's samples only.
     /// </summary>
     public class WorkingAperture
     {
@@ -18,7 +18,7 @@ namespace visual
             }
             else
             {
-                this.fs = File.OpenWrite(path);
+                this.fs = File.Open(path, FileMode.Truncate, FileAccess.Write);
             }
         }
         public void makeSample(string sample)
