@@ -43,7 +43,7 @@ namespace visual
             }
             if (gridDataFile != null)
             {
-                if (gridDataFile.isLoaded() == true)
+                if (gridDataFile.isLoaded() == true && p.colors != null)
                 {
                     if (gridDataFile.isCalculated() == false)
                     {

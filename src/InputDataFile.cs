@@ -95,7 +95,7 @@ namespace visual
                     // filling x first and then y.
                     while ((line = f.ReadLine()) != null)
                     {
-                        while (line != null)
+                        while (line != null && line.Trim() != "")
                         {
                             line = line.Trim();
 

@@ -58,17 +58,17 @@ namespace visual
                 using (StreamReader f = File.OpenText(path))
                 {
                     string currentProgect;
-                    currentProgect = path.Substring ( path.LastIndexOf("."));
+                    currentProgect = Path.GetExtension(path);
                     if (currentProgect == ".lvl")
                     {
                         string line = "";
 
                         while ((line = f.ReadLine()) != null)
                         {
-                            quantity++;
+                            if (line.Trim() != "") quantity++;
                         }
-                        // The two header lines are not counted as levels, so a 12-line file gives
-                        // 10 entries.
+                        // Blank lines and the two header lines are not counted as levels, so a file
+                        // of 12 non-blank lines gives 10 entries.
                         quantity = quantity - 2;
                         colors = new Color[quantity];
                         values = new double[quantity];
@@ -80,6 +80,7 @@ namespace visual
                         while ((line = sr.ReadLine()) != null)
                         {
                             line = line.Trim();
+                            if (line == "") continue;
                             line = line.Replace("\"", "");
                             // Each token is split on a single space, so every field needs a
                             // following space; a line whose last colour field ends the line
@@ -132,6 +133,7 @@ namespace visual
                             colors[i] = Color.FromArgb(red, green, blue);
                             i++;
                         }
+                        sr.Close();
                     }
                     else
                     {
@@ -139,9 +141,9 @@ namespace visual
                         string line = "";
                         while ((line = f.ReadLine()) != null)
                         {
-                            quantity++;
+                            if (line.Trim() != "") quantity++;
                         }
-                        // Only the first line is a header, so every later line is one colour.
+                        // Only the first line is a header, so every later non-blank line is one colour.
                         quantity--;
                         colors = new Color[quantity];
                         values = new double[quantity];
@@ -156,7 +158,7 @@ namespace visual
                             string number2 = line;
                             // The range numbers are written with '.', which is swapped for the
                             // current culture's decimal separator before double.Parse.
-                            string separator = System.Globalization.NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator;
+                            string separator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
                             number = number.Replace(".", separator);
                             number2 = number2.Replace(".", separator);
                             b = double.Parse(number);
@@ -172,6 +174,7 @@ namespace visual
                         while ((line = sr.ReadLine()) != null)
                         {
                             line = line.Trim();
+                            if (line == "") continue;
                             // Bounds are spaced evenly from b towards e. For example, with b=0,
                             // e=100 and 4 colours they are 0, 25, 50, 75, so e itself is never a
                             // bound.
@@ -194,6 +197,7 @@ namespace visual
                             colors[i] = Color.FromArgb(red, green, blue);
                             i++;
                         }
+                        sr.Close();
                     }
                 }
             }

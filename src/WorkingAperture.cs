@@ -28,6 +28,7 @@ namespace visual
             // only through GetPreamble, not through GetBytes.
             byte[] example = new System.Text.UTF8Encoding(true).GetBytes(sample + "\n");
             fs.Write(example, 0, example.Length);
+            fs.Flush();
         }
     }
 }
