@@ -16,7 +16,7 @@ namespace visual
         private string scaleForVizualization;
         private double begin;
         private double end;
-        public new void Paint(System.Drawing.Graphics g, Display display,PhisArea a)
+        public void Paint(System.Drawing.Graphics g, Display display,PhisArea a)
         {
             
             // The scale is read on every paint, and begin and end override any range in the file.
@@ -58,7 +58,7 @@ namespace visual
         /// Reads label/value pairs: grid path, scale path, then "begin end"; the trailing line is
         /// consumed.
         /// </summary>
-        public new  void Load(StreamReader sr)
+        public void Load(StreamReader sr)
         {
             string once = sr.ReadLine();
             locationOfGRDFile = sr.ReadLine().Trim();

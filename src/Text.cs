@@ -16,7 +16,7 @@ namespace visual
         private Color color;
         private double px;
         private double py;
-        public new void Paint(System.Drawing.Graphics g, Display d, PhisArea a)
+        public void Paint(System.Drawing.Graphics g, Display d, PhisArea a)
         {
             Font font;
             // Both branches create the same font, so type has no visible effect.
@@ -40,7 +40,7 @@ namespace visual
         /// <summary>
         /// Reads label/value pairs: text, "px py", type, size, and "r g b".
         /// </summary>
-        public new void Load(StreamReader sr)
+        public void Load(StreamReader sr)
         {
             string s = sr.ReadLine();
             text = sr.ReadLine().Trim();

@@ -20,7 +20,7 @@ namespace visual
         private InputDataFile anis ;
         private InputDataFile angle ;
 
-        public new void Paint(System.Drawing.Graphics g, Display d, PhisArea a)
+        public void Paint(System.Drawing.Graphics g, Display d, PhisArea a)
         {
 
             for (int y = 0; y < anis.getStepsY(); y++)
@@ -71,7 +71,7 @@ namespace visual
         /// length, and "r g b" colour. Both grids are then opened and must share the same
         /// dimensions.
         /// </summary>
-        public new void Load(StreamReader sr)
+        public void Load(StreamReader sr)
         {
             string t = sr.ReadLine();
             anis_path = sr.ReadLine().Trim();
