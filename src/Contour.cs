@@ -60,19 +60,19 @@ namespace visual
         /// </summary>
         public void Load(StreamReader sr)
         {
-            string once = sr.ReadLine();
+            string line = sr.ReadLine();
             locationOfGRDFile = sr.ReadLine().Trim();
-            once = sr.ReadLine();
+            line = sr.ReadLine();
             scaleForVizualization = sr.ReadLine().Trim();
-            once = sr.ReadLine();
-            once = sr.ReadLine().Trim();
-            string two1;
-            string two2;
-            two1 = once.Substring(0, once.IndexOf(" ")).Trim();
-            two2 = once.Substring(once.IndexOf(" ")).Trim();
-            begin = Parser.Parse(two1);
-            end =  Parser.Parse(two2);
-            once = sr.ReadLine();
+            line = sr.ReadLine();
+            line = sr.ReadLine().Trim();
+            string beginText;
+            string endText;
+            beginText = line.Substring(0, line.IndexOf(" ")).Trim();
+            endText = line.Substring(line.IndexOf(" ")).Trim();
+            begin = Parser.Parse(beginText);
+            end =  Parser.Parse(endText);
+            line = sr.ReadLine();
            
         }
     }

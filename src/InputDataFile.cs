@@ -20,7 +20,7 @@ namespace visual
         private double[,] values;
         private Color[,] image;
         private Bitmap outputImage;
-        private Color fon = Color.FromArgb(200, 200, 200);
+        private Color background = Color.FromArgb(200, 200, 200);
         private bool calculated = false;
 
         public InputDataFile(int stepsX, int stepsY)
@@ -99,19 +99,19 @@ namespace visual
                         {
                             line = line.Trim();
 
-                            string sonce;
+                            string token;
                             if (line.IndexOf(" ") == -1)
                             {
-                                sonce = line.Substring(0).Trim();
+                                token = line.Substring(0).Trim();
                                 line = null;
                             }
                             else
                             {
-                                sonce = line.Substring(0, line.IndexOf(" ")).Trim();
+                                token = line.Substring(0, line.IndexOf(" ")).Trim();
                                 line = line.Substring(line.IndexOf(" "));
                                 line = line.Trim();
                             }
-                            double number = Parser.Parse(sonce);
+                            double number = Parser.Parse(token);
                             file.setValueByIndexes(i, j, number);
 
                             i++;
@@ -191,10 +191,10 @@ namespace visual
         {
             return this.y2;
         }
-        public double getMinValues(){
+        public double getMinValue(){
             return this.minValue;
         }
-        public double getMaxValues(){
+        public double getMaxValue(){
             return this.maxValue;
         }
         public void setValueByIndexes(int x,int y,double val){
@@ -305,7 +305,7 @@ namespace visual
                     // the background grey.
                     if ((values[start_x, start_y] < -900) || (values[start_x, start_y+1] < -900) || (values[start_x+1,start_y]<-900) || (values[start_x+1,start_y+1]<-900))
                     {
-                        image[x-displayX, y-displayY] = fon   ;
+                        image[x-displayX, y-displayY] = background   ;
                     }
                     calculated = true ;
                 }
@@ -408,9 +408,9 @@ namespace visual
                     Pen pen = new Pen(b);
                     Color colour = palette.getColor(value);
                     image[x - displayX, y - displayY] = colour;
-                    if ((values[start_x, start_y] <= this.getMinValues()) || (values[start_x, start_y + 1] <= this.getMinValues()) || (values[start_x + 1, start_y] <= this.getMinValues()) || (values[start_x + 1, start_y + 1] <= this.getMinValues()))
+                    if ((values[start_x, start_y] <= this.getMinValue()) || (values[start_x, start_y + 1] <= this.getMinValue()) || (values[start_x + 1, start_y] <= this.getMinValue()) || (values[start_x + 1, start_y + 1] <= this.getMinValue()))
                     {
-                        image[x - displayX, y - displayY] = fon;
+                        image[x - displayX, y - displayY] = background;
                     }
                     calculated = true;
                 }

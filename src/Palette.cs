@@ -57,9 +57,9 @@ namespace visual
             {
                 using (StreamReader f = File.OpenText(path))
                 {
-                    string currentProgect;
-                    currentProgect = Path.GetExtension(path);
-                    if (currentProgect == ".lvl")
+                    string extension;
+                    extension = Path.GetExtension(path);
+                    if (extension == ".lvl")
                     {
                         string line = "";
 

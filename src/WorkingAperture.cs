@@ -26,8 +26,8 @@ namespace visual
             
             // Each sample is written as one UTF-8 line. UTF8Encoding(true) emits a byte order mark
             // only through GetPreamble, not through GetBytes.
-            byte[] example = new System.Text.UTF8Encoding(true).GetBytes(sample + "\n");
-            fs.Write(example, 0, example.Length);
+            byte[] bytes = new System.Text.UTF8Encoding(true).GetBytes(sample + "\n");
+            fs.Write(bytes, 0, bytes.Length);
             fs.Flush();
         }
     }
