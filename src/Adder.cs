@@ -10,8 +10,7 @@ namespace visual
         /// </summary>
         public Curves add(Curves c, PhisArea a)
         {
-            Curves new_c=new Curves();
-            return new_c;
+            return new Curves();
         }
     }
 }

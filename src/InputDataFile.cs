@@ -85,10 +85,10 @@ namespace visual
                         second_part = line.Substring(line.IndexOf(" "));
                         second_part = second_part.Trim();
 
-                        double x1 = Parser.Parse(first_part);
-                        double x2 = Parser.Parse(second_part);
-                        file.setMinValue(x1);
-                        file.setMaxValue(x2);
+                        double minValue = Parser.Parse(first_part);
+                        double maxValue = Parser.Parse(second_part);
+                        file.setMinValue(minValue);
+                        file.setMaxValue(maxValue);
                     }
                     int i = 0; int j = 0;
                     // Values may wrap freely across lines; they are consumed left to right,
@@ -297,8 +297,6 @@ namespace visual
 
                     double value = yv1 + ((yv2 - yv1) / (x_right - x_left) * (current_x - x_left));
 
-                    SolidBrush b = new System.Drawing.SolidBrush(Color.Red);
-                    Pen pen = new Pen(b);
                     Color colour = palette.getColor(value);
                     image[x - displayX, y - displayY] = colour;
                     // A cell corner below -900 is treated as missing, so the pixel is painted with
@@ -337,9 +335,7 @@ namespace visual
             int start_x, start_y;
             double x_left, x_right;
             double y_down, y_up;
-            double l,k;
             double step;
-            double x_l=0, x_r=0;
             int i;
             x_left = x_right = y_down = y_up = 0;
             this.image = new Color[displayWidth, displayHeight];
@@ -394,18 +390,11 @@ namespace visual
                             i++;
                         }
                     }
-                    k = x_left;
-                    l = x_right;
-                    x_l = y_down;
-                    x_r = y_up;
+                    double yv1 = values[start_x, start_y] + ((values[start_x, start_y+1] - values[start_x,start_y]) / (y_up - y_down) * (current_y - y_down));
+                    double yv2 = values[start_x + 1, start_y] + ((values[start_x + 1, start_y + 1] - values[start_x + 1, start_y]) / (y_up - y_down) * (current_y - y_down));
 
-                    double yv1 = values[start_x, start_y] + ((values[start_x, start_y+1] - values[start_x,start_y]) / (x_r - x_l) * (current_y - x_l));
-                    double yv2 = values[start_x + 1, start_y] + ((values[start_x + 1, start_y + 1] - values[start_x + 1, start_y]) / (x_r - x_l) * (current_y - x_l));
+                    double value = yv1 + (yv2 - yv1) / (x_right - x_left) * (current_x - x_left);
 
-                    double value = yv1 + (yv2 - yv1) / (l - k) * (current_x - k);
-
-                    SolidBrush b = new System.Drawing.SolidBrush(Color.Red);
-                    Pen pen = new Pen(b);
                     Color colour = palette.getColor(value);
                     image[x - displayX, y - displayY] = colour;
                     if ((values[start_x, start_y] <= this.getMinValue()) || (values[start_x, start_y + 1] <= this.getMinValue()) || (values[start_x + 1, start_y] <= this.getMinValue()) || (values[start_x + 1, start_y + 1] <= this.getMinValue()))
